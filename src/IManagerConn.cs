@@ -1,0 +1,12 @@
+namespace Dranolix.OpenCIM.DeviceDrivers
+{
+    /// <summary>
+    /// Connection to the cell manager. Calls report success as a bool.
+    /// </summary>
+    interface IManagerConn
+    {
+        bool SendResultToManager(string managerMessagem, ManagerDataConnection managerconnection);
+        bool OpenConnection(ManagerDataConnection dataConnection);
+        bool CloseConnection();
+    }
+}
