@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Dranolix.OpenCIM.CommMan;
-using Dranolix.OpenCIM.Devices;
 using System.Net;
 using System.Linq;
 using System.Windows.Forms;
-using Dranolix.Eway.ManagerConnection;
 using Dranolix.General.Utils;
 using System.Net.Sockets;
 

@@ -13,7 +13,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         /// The order must match the numeric values of DeviceDriver.DDModes, because the combo index
         /// is cast to the enum and the enum is cast back to an index.
         /// </summary>
-        String[] _modes = { RFIDStrings.Real, RFIDStrings.Standalone, RFIDStrings.Simulation, RFIDStrings.Manual };
+        String[] _modes = { RFIDStrings.Real, RFIDStrings.StandaloneMode, RFIDStrings.Simulation, RFIDStrings.Manual };
         bool isInit;
 
         public MainWindow()

@@ -2,6 +2,7 @@ using System;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Globalization;
+using System.Threading;
 
 namespace Dranolix.OpenCIM.DeviceDrivers
 {
@@ -47,6 +48,30 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             // ErrorReceived has been added, and a later Open removes nothing because Close only
             // detaches while the port is open.
             _serialPort.DataReceived += new SerialDataReceivedEventHandler(OnRS232DataReceived);
+            // Mono's SerialPort never raises DataReceived: there a thread hands each arrival to
+            // the same handler.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                new Thread(WaitForData) { IsBackground = true }.Start();
+            }
+        }
+
+        private void WaitForData()
+        {
+            try
+            {
+                while (!_isSerialPortClosed && _serialPort.IsOpen)
+                {
+                    if (_serialPort.BytesToRead > 0)
+                        OnRS232DataReceived(_serialPort, null);
+                    else
+                        Thread.Sleep(50);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                // The port was closed between the check and the read.
+            }
         }
 
         /// <summary>
@@ -128,7 +153,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 return;
             }
             // An Eof notice carries no line to read, so ReadLine would block waiting for one.
-            if (eventArgs.EventType == SerialData.Eof)
+            if (eventArgs != null && eventArgs.EventType == SerialData.Eof)
             {
                 return;
             }
@@ -147,6 +172,8 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             {
                 LastRFIDTag = String.Empty;
                 _formatException = new FormatException(ex.Message);
+                // The driver's Read hands the stored error on, so the bad packet is reported now.
+                _deviceDriver.OnDeviceMessage();
             }
             catch (System.IO.IOException ex)
             {
