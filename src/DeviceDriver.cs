@@ -358,10 +358,8 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                     }
                     else
                     {
-                        // Remove(2) needs at least two characters; the added leading "0" in
-                        // GetParamsFromMessage makes an empty "low" field give "0", and Remove
-                        // then throws.
-                        string strLowType = templateIdLow.Remove(2);
+                        // An empty "low" field gives just "0", which is shorter than two characters.
+                        string strLowType = templateIdLow.Substring(0, Math.Min(2, templateIdLow.Length));
                         templateLowUpdated = String.Format(RFIDStrings.StartQCTemplateType, strLowType); 
                     }
                     _mainWindow.LogCIMMessage(templateLowUpdated);
