@@ -255,12 +255,20 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         private void OpenCIMHelpMenuItem_Click(object sender, EventArgs e)
         {
             Process proc = new Process();
-            proc.StartInfo.FileName = Application.StartupPath + "\\OpenCIMUserManual.pdf";
+            proc.StartInfo.FileName = Path.Combine(Application.StartupPath, "OpenCIMUserManual.pdf");
 
             try
             {
                 // Throws Win32Exception when the file is missing or has no associated viewer.
-                proc.Start();
+                try
+                {
+                    proc.Start();
+                }
+                catch (System.ComponentModel.Win32Exception ex) when (ex.NativeErrorCode == 5 && Type.GetType("Mono.Runtime") != null)
+                {
+                    // Mono runs the document as a program and is denied: the desktop's opener starts its viewer.
+                    Process.Start("xdg-open", "\"" + proc.StartInfo.FileName + "\"");
+                }
             }
             catch (System.ComponentModel.Win32Exception ex)
             {
