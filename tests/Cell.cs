@@ -193,6 +193,24 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
             return OnUI(() => form.Controls.Find(name, true).FirstOrDefault() as T);
         }
 
+        /// <summary>Clicks an item of the window's menu without waiting, as it may open a dialog.</summary>
+        public void ClickMenu(int menu, int item)
+        {
+            Later(() => ((ToolStripMenuItem)Window.MainMenuStrip.Items[menu]).DropDownItems[item].PerformClick());
+        }
+
+        /// <summary>Fills a dialog's text boxes, given as name and text, and clicks a button without waiting.</summary>
+        public static void Enter(Form form, string button, params string[] nameAndText)
+        {
+            OnUI(() =>
+            {
+                for (int i = 0; i < nameAndText.Length; i += 2)
+                    Find<TextBox>(form, nameAndText[i]).Text = nameAndText[i + 1];
+                return 0;
+            });
+            Later(() => Find<Button>(form, button).PerformClick());
+        }
+
         public string StatusText(string name)
         {
             return OnUI(() => Find<StatusStrip>(Window, "statusStrip").Items[name].Text);
