@@ -51,7 +51,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 }
                 catch (Exception ex)
                 {
-                    string msg = string.Format(ex.ToString());
+                    string msg = ex.ToString();
                     MessageBox.Show(msg, Application.ProductName);
                 }
                 _deviceDriver = null;
@@ -128,8 +128,8 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             _deviceDriver.CloseRFIDConnection();
             TemplatesLookupTable tlt = _deviceDriver.CreateAndLoadLookupTable(lookupTablePath);
 
-            TemplateLookupTableWindows templateLookupTable = new TemplateLookupTableWindows(tlt);
-            templateLookupTable.ShowDialog();
+            using (TemplateLookupTableWindows templateLookupTable = new TemplateLookupTableWindows(tlt))
+                templateLookupTable.ShowDialog();
             //save current state and reload lookup table to driver
             _deviceDriver.LoadLookupTable(lookupTablePath);
             // Reconnect only after the edited table has been reloaded into the driver.
@@ -278,8 +278,8 @@ namespace Dranolix.OpenCIM.DeviceDrivers
 
         private void aboutRFIDDeviceDriverToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutForm about = new AboutForm();
-            about.ShowDialog();
+            using (AboutForm about = new AboutForm())
+                about.ShowDialog();
         }
     }
 }

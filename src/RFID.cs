@@ -185,6 +185,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                     return;
                 }
                 _formatException = new FormatException(RFIDStrings.ErrorReadingRFID, ex);
+                _deviceDriver.OnDeviceMessage();
             }
             catch (Exception ex)
             {
@@ -194,6 +195,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                     return;
                 }
                 _formatException = new FormatException(RFIDStrings.ErrorReadingRFID, ex);
+                _deviceDriver.OnDeviceMessage();
             }
         }
 

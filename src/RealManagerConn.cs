@@ -35,52 +35,66 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             // Process the connection here. (Add the client to a
             // server table, read data, etc.)
 
-            if (_listener!=null && !_isListenerClosed)
+            // CloseConnection may null the field at any moment, so the listener is locked
+            // through a copy.
+            TcpListener listener = _listener;
+            if (listener!=null && !_isListenerClosed)
             {
                 try
                 {
 
                     // Shares the lock with CloseConnection so the listener cannot be stopped
                     // midway through a read.
-                    lock (_listener)
+                    lock (listener)
                     {
                         TcpClient client = _listener.EndAcceptTcpClient(ar);
 
-                        byte[] bytes = new byte[client.ReceiveBufferSize];
+                        try
+                        {
+                            byte[] bytes = new byte[client.ReceiveBufferSize];
 
-                        // Get a stream object for reading and writing
-                        NetworkStream stream = client.GetStream();
+                            // Get a stream object for reading and writing
+                            NetworkStream stream = client.GetStream();
 
-                        // Receive the TcpServer.response.
-                        // Buffer to store the response bytes.
+                            // Receive the TcpServer.response.
+                            // Buffer to store the response bytes.
 
-                        int i = stream.Read(bytes, 0, bytes.Length);
+                            // The manager closes its connection after one message, so reading goes
+                            // on until then and a request split across packets arrives whole.
+                            string TCPmessage = String.Empty;
+                            int i;
+                            while ((i = stream.Read(bytes, 0, bytes.Length)) > 0)
+                                TCPmessage += Encoding.ASCII.GetString(bytes, 0, i);
 
-                        // Only the first Read is decoded, so a request split across packets is cut
-                        // to what arrived first.
-                        string TCPmessage = Encoding.ASCII.GetString(bytes, 0, i);
-
-                        // Runs on a thread-pool thread, not the UI thread.
-                        _managerRequest.OnManagerMessage(TCPmessage);
-                        // On the calling class implement OnMessage method to be called after each new message is received.
-
-                        // Close TcpClient & stream
-                        stream.Close();
-                        client.Close();
+                            // Runs on a thread-pool thread, not the UI thread.
+                            _managerRequest.OnManagerMessage(TCPmessage);
+                            // On the calling class implement OnMessage method to be called after each new message is received.
+                        }
+                        catch (System.IO.IOException)
+                        {
+                            // The client reset or aborted its connection: there is no request to handle.
+                        }
+                        finally
+                        {
+                            // Close TcpClient & stream
+                            client.Close();
+                        }
                     }
 
                     // Pause between handling one request and accepting the next.
                     System.Threading.Thread.Sleep(50); //give the driver some time before activating BeginAcceptTcpClient again
 
-                    // CloseConnection may have nulled the listener during the pause, so it is
-                    // checked again before re-arming.
-                    if (_listener != null)
-                        lock (_listener)
+                    // CloseConnection may have stopped the listener during the pause, so it is
+                    // checked again, under the lock, before re-arming.
+                    lock (listener)
+                    {
+                        if (_listener != null)
                         {
                             //after recieving a message, wait for new connections
                             _isListenerClosed = false;
                             _listener.BeginAcceptTcpClient(new AsyncCallback(DoAcceptTCPListenerCallback), _listener);
                         }
+                    }
                 }
                 catch (NullReferenceException ex)
                 {
@@ -164,18 +178,21 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         private void SendTCPMessage(string message, ManagerDataConnection managerconnection)
         {
             // Send a messege to the Manager
-            TcpClient client = new TcpClient(managerconnection.managerIP, managerconnection.managerPort);
-            NetworkStream stream = client.GetStream();
+            // Disposed also when the write fails.
+            using (TcpClient client = new TcpClient(managerconnection.managerIP, managerconnection.managerPort))
+            {
+                NetworkStream stream = client.GetStream();
 
-            // Translate the passed message into ASCII and store it as a Byte array.
-            Byte[] data = System.Text.Encoding.ASCII.GetBytes(message);
+                // Translate the passed message into ASCII and store it as a Byte array.
+                Byte[] data = System.Text.Encoding.ASCII.GetBytes(message);
 
-            stream.Write(data, 0, data.Length);
-            stream.Flush();
+                stream.Write(data, 0, data.Length);
+                stream.Flush();
 
-            // Close everything.
-            stream.Close();
-            client.Close();
+                // Close everything.
+                stream.Close();
+                client.Close();
+            }
         }
     }
 }

@@ -3,8 +3,8 @@ using System.IO.Ports;
 namespace Dranolix.OpenCIM.DeviceDrivers
 {
     /// <summary>
-    /// Defaults apply to any field a caller leaves unset: 9600 baud, 8 data bits, no parity, no
-    /// stop bits and no handshake.
+    /// Defaults apply to any field a caller leaves unset: 9600 baud, 8 data bits, no parity, one
+    /// stop bit and no handshake.
     /// </summary>
     public class SerialPortInfo
     {
@@ -20,7 +20,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             TheBaudRate = 9600;
             TheParity = Parity.None;
             TheDataBits = 8;
-            TheStopBits = StopBits.None;
+            TheStopBits = StopBits.One;
             TheHandshake = Handshake.None;
         }
     }

@@ -22,13 +22,10 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         {
             int FAIL_PERCENTAGE_LOW = 1;
             int FAIL_PERCENTAGE_HIGH = 100;
-            // A new Random per call is seeded from the clock, so calls made close together can
-            // return the same value.
-            Random random = new Random();
-            // Next(1, 100) returns 1..99. This gives a fail chance of failPrecentage/99, for
-            // example 10 fails on 10 of 99 values. A value of 0 always passes and 99 or more
+            // Next(1, 101) returns 1..100. This gives a fail chance of failPrecentage/100, for
+            // example 10 fails on 10 of 100 values. A value of 0 always passes and 100 or more
             // always fails.
-            int failPercentageCurr = random.Next(FAIL_PERCENTAGE_LOW, FAIL_PERCENTAGE_HIGH);
+            int failPercentageCurr = _random.Next(FAIL_PERCENTAGE_LOW, FAIL_PERCENTAGE_HIGH + 1);
             if (failPercentageCurr <= failPrecentage)
             {
                 return false;
@@ -42,5 +39,9 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         }
 
         #endregion
+
+        // One generator for all calls: a new one per call is seeded from the clock, so calls
+        // made close together would return the same value.
+        private static readonly Random _random = new Random();
     }
 }

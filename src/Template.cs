@@ -89,14 +89,14 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             return false;
         }
         /// <summary>
-        /// Gets harsh code. Used base method.
+        /// Gets harsh code from the same three fields that Equals compares.
         /// </summary>
         /// <returns>harsh code.</returns>
         public override int GetHashCode()
         {
-            // The reference-based hash is not consistent with Equals, so hash-based operations
-            // such as Distinct treat equal-valued templates as different.
-            return base.GetHashCode();
+            // Consistent with Equals, so hash-based operations such as Distinct treat
+            // equal-valued templates as one.
+            return Tuple.Create(this.TemplateID, this.RFIDTag, this.Comment).GetHashCode();
         }
 
         /// <summary>

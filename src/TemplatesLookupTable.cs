@@ -46,10 +46,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers
 
 		public void FromList(IList<Template> list)
 		{
-			// The old dictionary is cleared before the new one is built, so a duplicate TemplateID
-			// in list leaves the table empty.
+			// The new dictionary is built before the old one is cleared, so a duplicate TemplateID
+			// in list throws and leaves the loaded templates as they were.
+			IDictionary<string, Template> collection = list.ToDictionary(x => x.TemplateID);
 			_collection.Clear();
-			_collection = list.ToDictionary(x => x.TemplateID);
+			_collection = collection;
 		}
 
         public void Save()

@@ -112,15 +112,23 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
             return String.Format("VB /cs 0/on 1/idwm {0}/sch 700/sip 127.0.0.1/sname MANAGER/{1}", idwm, rest);
         }
 
-        /// <summary>Sends a message to the driver as the manager does, at the address in map.ini.</summary>
-        public void SendToDriver(string message)
+        /// <summary>Connects to the driver as the manager does, at the address in map.ini.</summary>
+        public TcpClient ConnectToDriver()
         {
             var section = File.ReadAllLines(MapIni).SkipWhile(line => line != "[COMMBCR" + DeviceID + "]").ToArray();
             Func<string, string> value = key => section.First(line => line.StartsWith(key + "=")).Substring(key.Length + 1);
-            using (var client = new TcpClient(value("RemoteIP"), Int32.Parse(value("RemotePort"))))
+            return new TcpClient(value("RemoteIP"), Int32.Parse(value("RemotePort")));
+        }
+
+        /// <summary>Sends a message to the driver; with split, its first characters go in a packet of their own.</summary>
+        public void SendToDriver(string message, int split = 0)
+        {
+            using (var client = ConnectToDriver())
             {
                 byte[] data = Encoding.ASCII.GetBytes(message);
-                client.GetStream().Write(data, 0, data.Length);
+                client.GetStream().Write(data, 0, split);
+                Thread.Sleep(split > 0 ? 300 : 0);
+                client.GetStream().Write(data, split, data.Length - split);
             }
         }
 

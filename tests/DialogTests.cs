@@ -12,9 +12,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
     {
         static void Select(Form editor, int row)
         {
+            var grid = Cell.Find<DataGridView>(editor, "dataGridViewTemplates");
+            // The grid is refilled only after the confirmation's box has closed.
+            Cell.WaitFor(() => Cell.OnUI(() => grid.Rows.Count > row ? grid : null));
             Cell.OnUI(() =>
             {
-                var grid = Cell.Find<DataGridView>(editor, "dataGridViewTemplates");
                 grid.CurrentCell = grid.Rows[row].Cells[0];
                 return 0;
             });
@@ -83,6 +85,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
             Cell.Enter(editor, "buttonChange", "textBoxTemplateID", "012");
             Assert.Equal(RFIDStrings.ChangeTemplateInformation, Cell.AnswerMessageBox(DialogResult.Cancel));
             Assert.Equal(2, table.Count());
+            // A list with a duplicated template ID is refused, and the table keeps its rows.
+            Assert.Throws<ArgumentException>(() => table.FromList(new[] { new Template("10D3F06233", "030", ""), new Template("10D3F06334", "030", "") }.ToList()));
+            Assert.Equal(2, table.Count());
+            // Templates with equal fields are one to Distinct.
+            Assert.Single(new[] { new Template("10D3F06031", "012", ""), new Template("10D3F06031", "012", "") }.Distinct());
             // Nothing was changed, so closing asks nothing.
             Cell.OnUI(() => { editor.Close(); return 0; });
             Assert.True(Cell.OnUI(() => editor.IsDisposed));

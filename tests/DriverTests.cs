@@ -46,7 +46,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
                     700 + cell.DeviceID, cell.StatusText("toolStripStatusLabelIPAddress"), cell.DeviceID), cell.Received());
                 cell.WaitForLog("listBoxCIMLog", "<--- Driver ready.");
 
-                cell.SendToDriver(cell.Message(2324, "mess INIT/"));
+                // A client that resets its connection leaves the listener serving, and a message
+                // split across packets is read whole.
+                using (TcpClient client = cell.ConnectToDriver())
+                    client.LingerState = new LingerOption(true, 0);
+                cell.SendToDriver(cell.Message(2324, "mess INIT/"), 20);
                 Assert.Equal(new[] { "Initialization" }, cell.WaitForLog("listBoxCIMLog", "Initialization"));
                 Assert.Equal(new[] { "Initialization" }, cell.Log("listBoxDeviceLog"));
             }
@@ -92,6 +96,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
                 cell.SendToDriver(cell.Message(2194, "prm 100%/low 12/higt 12/"));
                 Assert.EndsWith("/mess FAIL/", cell.Received());
                 Assert.Equal("100", Cell.OnUI(() => Cell.Find<TextBox>(window, "textBoxFailureRate").Text));
+                cell.WaitForLog("listBoxCIMLog", "<--- Fail");
                 Assert.Equal(new[] { "<--- Pass", "<--- Fail" }, cell.Log("listBoxCIMLog").Where(entry => entry.StartsWith("<--- P") || entry.StartsWith("<--- F")));
             }
         }

@@ -85,7 +85,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers.Tests
             {
                 cell.OpenReader();
                 var reads = new Reads();
-                reads.Reader = new RFID(reads, new SerialPortInfo { ThePortNumber = Path.Combine(cell.W, "COM1"), TheStopBits = System.IO.Ports.StopBits.One });
+                reads.Reader = new RFID(reads, new SerialPortInfo { ThePortNumber = Path.Combine(cell.W, "COM1") });
                 reads.Reader.Open();
                 try
                 {
