@@ -76,11 +76,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         {
             if (_lookupTable.Count() == 0)
             {
-                _mainWindow.SeStatustWarning(RFIDStrings.TemplatesLookupTableEmpty);
+                _mainWindow.SetStatusWarning(RFIDStrings.TemplatesLookupTableEmpty);
             }
             else
             {
-                _mainWindow.SeStatustWarning(String.Empty);
+                _mainWindow.SetStatusWarning(String.Empty);
             }
         }
         /// <summary>

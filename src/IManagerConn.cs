@@ -5,7 +5,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
     /// </summary>
     interface IManagerConn
     {
-        bool SendResultToManager(string managerMessagem, ManagerDataConnection managerconnection);
+        bool SendResultToManager(string managerMessage, ManagerDataConnection managerconnection);
         bool OpenConnection(ManagerDataConnection dataConnection);
         bool CloseConnection();
     }

@@ -219,7 +219,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             this.toolStripStatusLabelCommport.Text = setting;
         }
 
-        public void SeStatustWarning(string message)
+        public void SetStatusWarning(string message)
         {
             this.toolStripStatusLabelWarning.Text = message;
         }
@@ -229,9 +229,9 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             // Ignores -1, the index when nothing is selected, because it is below the length.
             if (comboBoxControlMode.SelectedIndex < _modes.Length)
             {
-                var tmp = (DeviceDriver.DDModes)comboBoxControlMode.SelectedIndex;
-                if (tmp == DeviceDriver.DDModes.REAL ||
-                    tmp == DeviceDriver.DDModes.STANDALONE)
+                var mode = (DeviceDriver.DDModes)comboBoxControlMode.SelectedIndex;
+                if (mode == DeviceDriver.DDModes.REAL ||
+                    mode == DeviceDriver.DDModes.STANDALONE)
                 {
                     this.templatesLookupTableToolStripMenuItem.Enabled = true;
                 }
@@ -239,7 +239,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 {
                     this.templatesLookupTableToolStripMenuItem.Enabled = false;
                 }
-                if (tmp == DeviceDriver.DDModes.SIMULATION)
+                if (mode == DeviceDriver.DDModes.SIMULATION)
                 {
                     // Entering simulation always resets the rate to 0. The box is disabled, so
                     // only SetFailureRate can change it afterwards.
@@ -248,7 +248,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 // While isInit is true, only the GUI is updated and no driver is created for the
                 // mode.
                 if (!isInit)
-                    CreateDeviceDriverByModes(tmp);
+                    CreateDeviceDriverByModes(mode);
             }
         }
 

@@ -14,11 +14,11 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             if (lookupTable.GetTemplateInfoByRFIDTag(RFIDTag, out template))
             {
                 // Convert.ToInt64 throws on non-numeric text, e.g. "12a"; null converts to 0.
-                Int64 RFIDTagNumber = Convert.ToInt64(template.TemplateID);
+                Int64 templateNumber = Convert.ToInt64(template.TemplateID);
                 Int64 templateNumberLow = Convert.ToInt64(templateIDLow);
                 Int64 templateNumberHigh = Convert.ToInt64(templateIDHigh);
 
-                if (RFIDTagNumber >= templateNumberLow && RFIDTagNumber <= templateNumberHigh)
+                if (templateNumber >= templateNumberLow && templateNumber <= templateNumberHigh)
                 {
                     return true;
                 }
