@@ -56,9 +56,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 return;
             }
          
-            _lookupTable = new TemplatesLookupTable(lookupTableFilePath);
-            // The lookup table built on the previous line is replaced here by one that has already
-            // tried Load; a missing file leaves an empty table, which the status bar then reports.
+            // A missing file leaves an empty table, which the status bar then reports.
             _lookupTable = CreateAndLoadLookupTable(lookupTableFilePath);
             CreateDeviceDriver(_deviceMode); //Executed once - choose mode from command line
             UpdateStatusBar();
@@ -163,18 +161,16 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         private string LoadIpAddress()
         {
             IPAddress[] addrList = Dns.GetHostAddresses(Dns.GetHostName());
-            string tmp = "";
             foreach (IPAddress currAddr in addrList)
             {
                 // Only the first IPv4 address is taken; IPv6 entries are skipped, and on a host
                 // with several adapters the choice follows the order DNS returns.
-                if (currAddr.AddressFamily.ToString() == "InterNetwork")
+                if (currAddr.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    tmp = currAddr.ToString();
-                    return tmp;
+                    return currAddr.ToString();
                 }
             }
-            return tmp;
+            return "";
         }
 
         //0 - REAL
@@ -234,9 +230,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             responseToManager.deviceName = _deviceName;
             responseToManager.message = message;
 
-            String answerFromDriver = BuildManagerProtocol(responseToManager);
-
-            return answerFromDriver;
+            return BuildManagerProtocol(responseToManager);
         }
 
         /// <summary>
@@ -585,8 +579,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 string[] stringParams = s.Split(' ');
                 // A matching part with no space throws IndexOutOfRangeException; a part with
                 // several spaces yields only the text after the first.
-                string retparam = stringParams[1];
-                return retparam;
+                return stringParams[1];
             }
             // An absent parameter yields an empty string, not null.
             return "";
@@ -604,8 +597,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         private String ReadDeviceInfo()
         {
             // The caller treats an empty or whitespace result as no tag and ignores it.
-            String result = _deviceRFID.Read();
-            return result;
+            return _deviceRFID.Read();
         }
         public void OnDeviceMessage()
         {

@@ -107,12 +107,9 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                 throw copyOfFormatException;
             }
 
-            //because LastRFIDTag reset to string.Empty in a getter, we need _lastRFIDTag
-            string hexTagString = LastRFIDTag;
- 
             // Reading LastRFIDTag empties it, so a second Read with no new packet returns
             // String.Empty.
-            return hexTagString;
+            return LastRFIDTag;
         }
         /// <summary>
         /// Reacts on serial port error.
@@ -122,7 +119,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         private void OnRS232ErrorReceived(object sender,
             SerialErrorReceivedEventArgs eventArgs)
         {
-            string exceptionMessage = String.Format(@RFIDStrings.SerialPortCommunicationError +
+            string exceptionMessage = String.Format(RFIDStrings.SerialPortCommunicationError +
                 eventArgs.EventType + RFIDStrings.FixProblemAndRunRFIDDriverAgain);
             MessageBox.Show(exceptionMessage, Application.ProductName);
             Close();
@@ -236,8 +233,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             UInt64 resultOfParcing;
             // Ten hex digits are at most 40 bits, so they always fit in UInt64. An empty string
             // fails to parse, and so does any non-hex character.
-            bool result = UInt64.TryParse(text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out resultOfParcing);
-            return result;
+            return UInt64.TryParse(text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out resultOfParcing);
         }
 
         public void Write(string data)

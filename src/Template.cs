@@ -42,11 +42,10 @@ namespace Dranolix.OpenCIM.DeviceDrivers
             // The XML shape is <template rfid_tag="..." template_id="..." comment="..."/>.
             // FromXElement reads the same names, so renaming a constant breaks files that were
             // already saved.
-            XElement templateXml = new XElement(TEMPLATE_XML_NAME,
+            return new XElement(TEMPLATE_XML_NAME,
                 new XAttribute(RFID_XML_ATTR, this.RFIDTag),
                 new XAttribute(TEMPLATE_ID_XML_ATTR, this.TemplateID),
                 new XAttribute(COMMENT_XML_ATTR, this.Comment));
-            return templateXml;
         }
         /// <summary>
         /// Creates Template from XElement.
@@ -56,13 +55,12 @@ namespace Dranolix.OpenCIM.DeviceDrivers
         public static Template FromXElement(XElement element)
         {
             // Throws NullReferenceException if any of the three attributes is missing.
-            Template template = new Template()
+            return new Template()
             {
                 RFIDTag = element.Attribute(RFID_XML_ATTR).Value,
                 TemplateID = element.Attribute(TEMPLATE_ID_XML_ATTR).Value,
                 Comment = element.Attribute(COMMENT_XML_ATTR).Value
             };
-            return template;
         }
         /// <summary>
         /// Compares if all RFIDTag, Template and Comment are equal.
