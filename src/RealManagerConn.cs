@@ -47,7 +47,7 @@ namespace Dranolix.OpenCIM.DeviceDrivers
                     // midway through a read.
                     lock (listener)
                     {
-                        TcpClient client = _listener.EndAcceptTcpClient(ar);
+                        TcpClient client = listener.EndAcceptTcpClient(ar);
 
                         try
                         {
@@ -188,10 +188,6 @@ namespace Dranolix.OpenCIM.DeviceDrivers
 
                 stream.Write(data, 0, data.Length);
                 stream.Flush();
-
-                // Close everything.
-                stream.Close();
-                client.Close();
             }
         }
     }

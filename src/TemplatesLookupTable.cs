@@ -46,11 +46,9 @@ namespace Dranolix.OpenCIM.DeviceDrivers
 
 		public void FromList(IList<Template> list)
 		{
-			// The new dictionary is built before the old one is cleared, so a duplicate TemplateID
-			// in list throws and leaves the loaded templates as they were.
-			IDictionary<string, Template> collection = list.ToDictionary(x => x.TemplateID);
-			_collection.Clear();
-			_collection = collection;
+			// ToDictionary throws on a duplicate TemplateID before _collection is replaced, so the
+			// loaded templates stay as they were.
+			_collection = list.ToDictionary(x => x.TemplateID);
 		}
 
         public void Save()
